@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -21,6 +23,11 @@ public abstract class GameTest : IDisposable
         File.Delete(PlayerPrefs.file);
         UnityEngine.Random.InitState(7);
     }
+
+    protected static GameObject Find(string name) => Host.objects.First(o => o.name == name);
+
+    /// <summary>How many lines the game has printed that match the pattern.</summary>
+    protected int Printed(string pattern) => Regex.Matches(output.ToString(), pattern, RegexOptions.Multiline).Count;
 
     public void Dispose()
     {
