@@ -17,6 +17,7 @@ public partial class Game
     public static void Main(string[] args)
     {
         var game = new Game(args.FirstOrDefault() ?? "Menu");
+        Frames(1);
         while (!Host.quit && Console.ReadLine() is string line && game.Command(line))
         {
         }
@@ -27,8 +28,8 @@ public partial class Game
         Host.Reset();
         Host.RegisterScene("Menu", Menu);
         Host.RegisterScene("Fly", Fly);
+        Host.RegisterScene("Fair", Fair);
         if (!Host.Load(firstScene)) Console.WriteLine($"[scene] no scene named {firstScene}");
-        Frames(1);
     }
 
     static void Frames(int count)
@@ -121,10 +122,11 @@ public partial class Game
             Console.WriteLine($"mixer {mixer.name}: " + string.Join(", ", mixer.parameters.Select(p => FormattableString.Invariant($"{p.Key} {p.Value:0.##} dB"))));
     }
 
-    /// <summary>Sets a field as the scene's inspector would, whatever its access.</summary>
-    static T Wire<T>(T target, string field, object value)
+    /// <summary>Sets fields as the scene's inspector would, whatever their access: a name, then its value.</summary>
+    static T Wire<T>(T target, params object[] fieldsAndValues)
     {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+        for (int i = 0; i < fieldsAndValues.Length; i += 2)
+            target.GetType().GetField((string)fieldsAndValues[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, fieldsAndValues[i + 1]);
         return target;
     }
 }

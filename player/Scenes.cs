@@ -37,9 +37,9 @@ public partial class Game
         return camera;
     }
 
-    static TextMeshProUGUI Label(Transform parent, string text)
+    static TextMeshProUGUI Label(Transform parent, string text, string name = "Text")
     {
-        var label = new GameObject("Text", typeof(RectTransform)).AddComponent<TextMeshProUGUI>();
+        var label = new GameObject(name, typeof(RectTransform)).AddComponent<TextMeshProUGUI>();
         label.transform.SetParent(parent, false);
         label.text = text;
         return label;
@@ -78,7 +78,7 @@ public partial class Game
         var slider = new GameObject("Volume", typeof(RectTransform)).AddComponent<Slider>();
         slider.transform.SetParent(canvas, false);
         slider.maxValue = 100;
-        var manager = Wire(Wire(Place("Audio Manager", 0, 0, 0).AddComponent<AudioManager>(), "soundSlider", slider), "masterMixer", masterMixer);
+        var manager = Wire(Place("Audio Manager", 0, 0, 0).AddComponent<AudioManager>(), "soundSlider", slider, "masterMixer", masterMixer);
         slider.onValueChanged.AddListener(_ => manager.SetVolumeFromSlider());
         Wire(Place("Music", 0, 0, 0).AddComponent<AudioAtStart>(), "audioMixer", musicMixer);
 

@@ -66,7 +66,7 @@ public class Interacter : MonoBehaviour
 
     private void OnFinishedDialogue()
     {
-        conEnd = false;
+        conEnd = true;
 
         bWasActivated = false;
 

@@ -26,6 +26,15 @@ public abstract class GameTest : IDisposable
 
     protected static GameObject Find(string name) => Host.objects.First(o => o.name == name);
 
+    /// <summary>Runs the player's commands, separated by semicolons.</summary>
+    protected static void Run(Game game, string commands)
+    {
+        foreach (var command in commands.Split(';')) game.Command(command);
+    }
+
+    /// <summary>The cursor the game set last.</summary>
+    protected string Cursor => Regex.Matches(output.ToString(), @"^\[cursor\] (?!shown|hidden)(\w+)", RegexOptions.Multiline).Last().Groups[1].Value;
+
     /// <summary>How many lines the game has printed that match the pattern.</summary>
     protected int Printed(string pattern) => Regex.Matches(output.ToString(), pattern, RegexOptions.Multiline).Count;
 

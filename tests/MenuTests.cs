@@ -13,6 +13,7 @@ public class MenuTests : GameTest
     public void TheVolumeSliderSetsTheMasterVolumeAndANewRunStartsFromTheSavedOne()
     {
         var game = new Game("Menu");
+        game.Command("wait 0.02");
         Assert.Equal(-1.94f, game.masterMixer.parameters["MasterVolume"], 2);
 
         game.Command("slider 0.5");
@@ -21,6 +22,7 @@ public class MenuTests : GameTest
         Assert.Equal(-6.02f, game.masterMixer.parameters["MasterVolume"], 2);
 
         var next = new Game("Menu");
+        next.Command("wait 0.02");
         Assert.Equal(-6.02f, next.masterMixer.parameters["MasterVolume"], 2);
         Assert.Equal(50, Find("Volume").GetComponent<UnityEngine.UI.Slider>().value);
     }
@@ -48,10 +50,13 @@ public class MenuTests : GameTest
     public void TheButtonsSwitchScenesAndExitQuits()
     {
         var game = new Game("Menu");
-        game.Command("button Fly");
-        game.Command("wait 1");
+        Run(game, "button Fly;wait 1");
         Assert.Equal(1, Printed(@"^\[scene\] Fly"));
         Assert.NotNull(Camera.main.GetComponent<OrganicVHSFlyCamera>());
+
+        Run(new Game("Menu"), "button Play;wait 1");
+        Assert.Equal(1, Printed(@"^\[scene\] Fair"));
+        Assert.NotNull(Camera.main.GetComponent<CameraMover>());
 
         Assert.False(new Game("Menu").Command("button Exit"));
         Assert.Equal(1, Printed(@"^\[quit\]"));
@@ -60,7 +65,7 @@ public class MenuTests : GameTest
     [Fact]
     public void TheLightLampSignAndAmbienceKeepChangingWithinTheirBounds()
     {
-        new Game("Menu");
+        new Game("Menu").Command("wait 0.02");
         var light = Find("Lantern").GetComponent<Light>();
         var lamp = Find("Lamp").GetComponent<Renderer>().material;
         var sign = Find("Sign").transform;

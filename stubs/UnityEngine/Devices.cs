@@ -55,6 +55,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
+            mouse = Vector3.zero;
             buttons.Clear();
             keys.Clear();
             EndFrame();
