@@ -109,7 +109,7 @@ public partial class Game
 
         var response = Host.Prefab("Response");
         response.AddComponent<Button>();
-        Label(response.transform, "");
+        Label(response.transform, "", "Response Text");
         var anxiousBorka = Character("AnxiousBorka", response, (crossroads, -3, 10), (entrance, -3, 0));
         var podvodnik = Character("Podvodnik", response, (carousel, -11, 18));
         Character("Odpadlik", response, (carousel, -8, 21));
@@ -128,5 +128,51 @@ public partial class Game
         Collider(startArea.gameObject, 2, true);
         Wire(startArea, "objects", new List<GameObject> { Place("Title Sign", 0, 3, 4), Place("Controls Sign", 2, 2, 4) });
         Props(-4, 6);
+        DuckStall(camera.transform);
+    }
+
+    /// <summary>A kind of duck: its prefab, a root with Duck and an Animator and a child target with a collider.</summary>
+    static DuckType DuckKind(string name, DuckTypes slots, float weight, float radius)
+    {
+        var prefab = Host.Prefab(name);
+        prefab.AddComponent<Duck>().Ducktype = slots;
+        var target = Place("Target", 0, 0, 0, prefab.transform).AddComponent<Target>();
+        target.target = prefab;
+        target.Animator = prefab.AddComponent<Animator>();
+        Collider(target.gameObject, radius);
+        var kind = ScriptableObject.CreateInstance<DuckType>();
+        kind.name = name;
+        kind.prefab = prefab;
+        kind.DuckSlotType = slots;
+        kind.spawnProbability = weight;
+        return kind;
+    }
+
+    /// <summary>The duck-shooting stall north of the Stall viewpoint, and the gun on the player camera.</summary>
+    static void DuckStall(Transform camera)
+    {
+        var spawner = Place("Duck Spawner", 0, 0, 26).AddComponent<DuckSpawner>();
+        spawner.dPoints = new Transform[15];
+        for (int i = 0; i < 15; i++) spawner.dPoints[i] = Place($"Duck Point {i / 5}-{i % 5}", (i % 5 - 2) * 0.8f, 1.2f + i / 5 * 0.7f, 26, spawner.transform).transform;
+        DuckType small = DuckKind("Small Duck", DuckTypes.OneSlot, 1, 0.3f), big = DuckKind("Big Duck", DuckTypes.TwoSlots, 3, 0.5f);
+        var levels = Place("Level Manager", 0, 0, 0).AddComponent<LevelManager>();
+        levels.spawner = spawner;
+        levels.levels.Add(new LevelManager.LevelData { levelName = "Easy", allowedDucks = new List<DuckType> { small, big } });
+        levels.levels.Add(new LevelManager.LevelData { levelName = "Hard", allowedDucks = new List<DuckType> { big }, spawnDelayMin = 0.5f, spawnDelayMax = 1, duckSpeed = 4 });
+        var bell = Place("Bell", -1, 1, 22).AddComponent<Ring>();
+        Collider(bell.gameObject, 0.3f);
+        bell.onRingPressed.AddListener(() => levels.StartLevel(0));
+        var closed = Place("Closed Sign", 1, 1, 22).AddComponent<ArrowButton>();
+        Collider(closed.gameObject, 0.3f);
+        closed.onArrowClicked.AddListener(levels.EndLevel);
+
+        var gun = Place("Gun", 0.3f, 1.3f, 0.5f, camera).AddComponent<Gun>();
+        gun.gameObject.AddComponent<Aiming>();
+        gun.bulletSpawnPoint = gun.transform;
+        gun.bulletPrefab = Host.Prefab("Bullet");
+        gun.bulletPrefab.tag = "Bullet";
+        gun.bulletPrefab.AddComponent<Bullet>();
+        gun.bulletPrefab.AddComponent<Rigidbody>();
+        Collider(gun.bulletPrefab, 0.05f);
     }
 }

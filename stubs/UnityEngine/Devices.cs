@@ -137,33 +137,34 @@ namespace UnityEngine
 
     public enum CursorLockMode { None, Locked, Confined }
 
+    /// <summary>What the cursor looks like is told once a frame ends, as a player sees it.</summary>
     public static class Cursor
     {
-        static bool shown = true;
-        static Texture2D texture;
+        static bool shown = true, told = true;
+        static Texture2D texture, toldTexture;
 
         public static CursorLockMode lockState { get; set; }
 
         public static bool visible
         {
             get => shown;
-            set
-            {
-                if (shown != value) Host.Say(value ? "[cursor] shown" : "[cursor] hidden");
-                shown = value;
-            }
+            set => shown = value;
         }
 
-        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode)
+        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) => Cursor.texture = texture;
+
+        internal static void EndFrame()
         {
-            if (texture != Cursor.texture) Host.Say("[cursor] " + (texture?.name ?? "default"));
-            Cursor.texture = texture;
+            if (texture != toldTexture) Host.Say("[cursor] " + (texture?.name ?? "default"));
+            if (shown != told) Host.Say(shown ? "[cursor] shown" : "[cursor] hidden");
+            toldTexture = texture;
+            told = shown;
         }
 
         internal static void Reset()
         {
-            shown = true;
-            texture = null;
+            shown = told = true;
+            texture = toldTexture = null;
             lockState = CursorLockMode.None;
         }
     }
