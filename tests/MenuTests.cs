@@ -50,6 +50,8 @@ public class MenuTests : GameTest
     public void TheButtonsSwitchScenesAndExitQuits()
     {
         var game = new Game("Menu");
+        Assert.True(game.Command("button Plya"));
+        Assert.Equal(1, Printed(@"^\? button Plya: commands: "));
         Run(game, "button Fly;wait 1");
         Assert.Equal(1, Printed(@"^\[scene\] Fly"));
         Assert.NotNull(Camera.main.GetComponent<OrganicVHSFlyCamera>());
