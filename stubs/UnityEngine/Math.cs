@@ -179,7 +179,7 @@ namespace UnityEngine
 
         public static float Range(float minInclusive, float maxInclusive) => minInclusive + (maxInclusive - minInclusive) * value;
 
-        public static int Range(int minInclusive, int maxExclusive) => maxExclusive > minInclusive ? generator.Next(minInclusive, maxExclusive) : minInclusive;
+        public static int Range(int minInclusive, int maxExclusive) => maxExclusive >= minInclusive ? generator.Next(minInclusive, maxExclusive) : minInclusive;
     }
 
     public struct Color
