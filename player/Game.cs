@@ -45,9 +45,6 @@ public partial class Game
         return button >= 0 && words.Length <= at + 1;
     }
 
-    static T Active<T>(Func<T, bool> which) where T : Component =>
-        Host.objects.Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).FirstOrDefault(c => c != null && which(c));
-
     /// <summary>Runs one command; false once the player quits.</summary>
     public bool Command(string line)
     {
@@ -83,11 +80,11 @@ public partial class Game
             case "wait" when words.Length == 2 && Number(words[1], out x) && x >= 0:
                 Frames((int)MathF.Round(x * 60));
                 break;
-            case "button" when Active<Button>(b => b.GetComponentInChildren<TextMeshProUGUI>()?.text == rest) is Button pressed:
+            case "button" when Host.Active<Button>().FirstOrDefault(b => b.GetComponentInChildren<TextMeshProUGUI>()?.text == rest) is Button pressed:
                 pressed.onClick.Invoke();
                 Frames(1);
                 break;
-            case "slider" when words.Length == 2 && Number(words[1], out x) && Active<Slider>(s => true) is Slider slider:
+            case "slider" when words.Length == 2 && Number(words[1], out x) && Host.Active<Slider>().FirstOrDefault() is Slider slider:
                 slider.value = x;
                 Frames(1);
                 break;

@@ -73,8 +73,7 @@ namespace UnityEngine
     {
         public float fieldOfView = 60;
 
-        public static Camera main => Host.objects.Where(o => o.activeInHierarchy && o.CompareTag("MainCamera"))
-            .Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
+        public static Camera main => Host.Active<Camera>().FirstOrDefault(c => c.enabled && c.gameObject.CompareTag("MainCamera"));
 
         Vector3 ViewAt(float viewportX, float viewportY, float depth)
         {
