@@ -334,7 +334,7 @@ public class CameraMover : MonoBehaviour
         currentPP = point;
 
         // Determine forward vector
-        float bestMatch = 0;
+        float bestMatch = float.MinValue;
         for (int i = 0; i < currentPP.transforms.Length; i++)
         {
             float match = Vector3.Dot(currentPP.transforms[i].forward, transform.forward);

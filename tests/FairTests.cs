@@ -58,6 +58,16 @@ public class FairTests : GameTest
     }
 
     [Fact]
+    public void APointWhoseDirectionsAllFaceAwayStillTurnsToTheNearest()
+    {
+        SkipIntro();
+        Find("Stall").GetComponent<PointProperties>().transforms = new[] { Find("Stall W").transform };
+        Run(game, "mouse 1800 540;click;wait 1.1;mouse 960 540;click;wait 1.1");
+        Assert.Equal(0, Mover.currentDirIndex);
+        Assert.Equal(270, Camera.main.transform.eulerAngles.y, 1);
+    }
+
+    [Fact]
     public void TheIntroShowsItsLinesAndBlocksWalkingUntilTheLast()
     {
         game.Command("mouse 960 540");
