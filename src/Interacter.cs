@@ -48,7 +48,8 @@ public class Interacter : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        // Runs for any collider leaving, and uses the player cached on entry.
+        // Only the player leaving counts, and it uses the player cached on entry.
+        if (other.tag != "Player") return;
         playerOnCollider = false;
         player.canTalk = false;
         if (conEnd)

@@ -120,6 +120,15 @@ public class FairTests : GameTest
     }
 
     [Fact]
+    public void ABulletLeavingTheTriggerLeavesThePlayerFreeToTalk()
+    {
+        SkipIntro();
+        Run(game, "mouse 960 540;click;wait 1.1;mouse 100 540;click;wait 1.1;mouse 960 540;click R;wait 1");
+        Assert.Equal("Talking", Cursor);
+        Assert.True(Mover.canTalk);
+    }
+
+    [Fact]
     public void StoryTagsHideCharactersOrPlayTheEnding()
     {
         game.Command("wait 0.02");
