@@ -96,12 +96,13 @@ public class Duck : MonoBehaviour
         if (CurrentDuckState == EDuckState.Approaching)
         {
             transform.position = Vector3.Lerp(ApproachPosition, EntrySlotPosition, _movementAlpha);
-            // The alpha grows after the lerp, so the last frame before Sitting has an alpha of at
-            // most 1 and the duck ends on the slot.
+            // The alpha grows after the lerp, so the last lerp may stop short of the slot; the duck
+            // is put on it as it sits.
             _movementAlpha += Time.deltaTime * _duckSpeed;
 
             if (_movementAlpha > 1.0f)
             {
+                transform.position = EntrySlotPosition;
                 CurrentDuckState = EDuckState.Sitting;
             }
         }
