@@ -41,9 +41,9 @@ public class OrganicVHSFlyCamera : MonoBehaviour
 
         targetPosition = transform.position;
 
-        // Euler x above 180 (looking up) is not clamped into range until the first Update.
+        // Euler x above 180 (looking up) is read as a negative pitch, the range the clamp keeps.
         yaw = transform.eulerAngles.y;
-        pitch = transform.eulerAngles.x;
+        pitch = Mathf.DeltaAngle(0, transform.eulerAngles.x);
 
         currentSpeed = normalSpeed;
 

@@ -34,6 +34,15 @@ public class FlyTests : GameTest
     }
 
     [Fact]
+    public void ACameraTiltedUpAtTheStartKeepsItsTilt()
+    {
+        new Game("Fly");
+        Camera.main.transform.rotation = Quaternion.Euler(-10, 0, 0);
+        Host.Step(1 / 60f);
+        Assert.InRange(Camera.main.transform.eulerAngles.x, 350 - 1.5f, 350 + 1.5f);
+    }
+
+    [Fact]
     public void TheSwayStaysWithinItsAmountOfTheSteadyPathBarAJoltNowAndThen()
     {
         new Game("Fly");
