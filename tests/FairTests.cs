@@ -9,6 +9,9 @@ public class FairTests : GameTest
 
     void SkipIntro() => Run(game, "wait 1;click;click;click");
 
+    /// <summary>Walks to the crossroads and turns to AnxiousBorka, pointing at her.</summary>
+    void FaceAnxiousBorka() => Run(game, "mouse 960 540;click;wait 1.1;mouse 100 540;click;wait 1.1;mouse 960 540");
+
     void At(float x, float z, int direction)
     {
         Assert.Equal(new Vector3(x, 1.6f, z), Camera.main.transform.position);
@@ -97,7 +100,7 @@ public class FairTests : GameTest
     public void TalkingOpensTheKnotAndLeavingMovesTheCharacterOn()
     {
         SkipIntro();
-        Run(game, "mouse 960 540;click;wait 1.1;mouse 100 540;click;wait 1.1;mouse 960 540");
+        FaceAnxiousBorka();
         Assert.Equal("Talking", Cursor);
         Assert.True(Mover.canTalk);
         game.Command("click");
@@ -123,7 +126,8 @@ public class FairTests : GameTest
     public void ABulletLeavingTheTriggerLeavesThePlayerFreeToTalk()
     {
         SkipIntro();
-        Run(game, "mouse 960 540;click;wait 1.1;mouse 100 540;click;wait 1.1;mouse 960 540;click R;wait 1");
+        FaceAnxiousBorka();
+        Run(game, "click R;wait 1");
         Assert.Equal("Talking", Cursor);
         Assert.True(Mover.canTalk);
     }
