@@ -85,7 +85,7 @@ public class Duck : MonoBehaviour
 
         // The spawn position is the final slot position; the approach starts one unit above it.
         EntrySlotPosition = transform.position;
-        ApproachPosition = transform.position + new Vector3(0, 1, 0);
+        ApproachPosition = transform.position + Vector3.up;
         _movementAlpha = 0;
         CurrentDuckState = EDuckState.Approaching;
     }
