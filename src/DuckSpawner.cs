@@ -193,15 +193,15 @@ public class DuckSpawner : MonoBehaviour
                 Vector3 spawnPos = dPoints[slot.rowIndex * 5 + slot.colIdx + r + offs].position;
 
                 // we have a position
-                GameObject Duck = Instantiate(duckType.prefab, spawnPos, Quaternion.identity);
+                GameObject duckObject = Instantiate(duckType.prefab, spawnPos, Quaternion.identity);
 
                 // Ids start at 1, so they never clash with the free value 0.
                 maxDuckId += 1;
 
-                var sc = Duck.GetComponent<Duck>();
-                sc.DuckId = maxDuckId;
-                sc.spawner = this;
-                Duck.GetComponentInChildren<Target>().spawner = this;
+                var duck = duckObject.GetComponent<Duck>();
+                duck.DuckId = maxDuckId;
+                duck.spawner = this;
+                duckObject.GetComponentInChildren<Target>().spawner = this;
 
                 // nastavit hodnoty
                 for (int i = slot.colIdx + r; i < slot.colIdx + r + (int)duckType.DuckSlotType; i++)

@@ -30,7 +30,7 @@ public class InkHandler : MonoBehaviour
     /// </summary>
     public InkData GetKnotData()
     {
-        List<InkText> InkText = new();
+        List<InkText> knotText = new();
 
         int counter = 0;
         while (_inkStory.canContinue)
@@ -41,7 +41,7 @@ public class InkHandler : MonoBehaviour
                 tags = new List<string>(_inkStory.currentTags),
             };
 
-            InkText.Add(thisStep);
+            knotText.Add(thisStep);
 
             counter++;
             // The 1500-line cap stops a story that keeps continuing from freezing the game.
@@ -54,7 +54,7 @@ public class InkHandler : MonoBehaviour
 
         InkData knot = new InkData
         {
-            KnotText = InkText,
+            KnotText = knotText,
             Choices = _inkStory.currentChoices
         };
 
