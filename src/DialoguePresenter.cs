@@ -69,11 +69,11 @@ public class DialoguePresenter : MonoBehaviour
 
             foreach (Choice line in currentInkData.Choices)
             {
-                var choiceText = Instantiate(UiButtonPrefab, responsesPanel);
-                choiceText.gameObject.GetComponentInChildren<TextMeshProUGUI>().text = line.text;
+                var choiceButton = Instantiate(UiButtonPrefab, responsesPanel);
+                choiceButton.gameObject.GetComponentInChildren<TextMeshProUGUI>().text = line.text;
                 // The lambda captures this choice's line, so each button follows its own target
                 // path.
-                choiceText.gameObject.GetComponent<Button>().onClick.AddListener(() =>
+                choiceButton.gameObject.GetComponent<Button>().onClick.AddListener(() =>
                 {
                     chunkDisplayIndex = 0;
                     DisplayInkData(line.targetPath.ToString());

@@ -24,7 +24,7 @@ public class Interacter : MonoBehaviour
     [HideInInspector] public CameraMover player;
 
     // Cached DialoguePresenter
-    private DialoguePresenter DialogueData;
+    private DialoguePresenter dialoguePresenter;
 
     // Tracks activation state
     private bool bWasActivated = false;
@@ -88,12 +88,12 @@ public class Interacter : MonoBehaviour
         clickOnChar = false;
         DialogueCanvas.SetActive(true); // Show dialogue
 
-        DialogueData = DialogueCanvas.GetComponentInChildren<DialoguePresenter>();
+        dialoguePresenter = DialogueCanvas.GetComponentInChildren<DialoguePresenter>();
 
-        if (DialogueData) // No need for !bWasActivated check here as we already check player.canInteract
+        if (dialoguePresenter) // No need for !bWasActivated check here as we already check player.canInteract
         {
             // The presenter calls OnFinishedDialogue back once the knot ends with no choices.
-            DialogueData.StartInkKnot(DialogueData.inkKnotName, this, OnFinishedDialogue);
+            dialoguePresenter.StartInkKnot(dialoguePresenter.inkKnotName, this, OnFinishedDialogue);
         }
         bWasActivated = true;
 
